@@ -1,0 +1,25 @@
+using System;
+
+namespace ETModel
+{
+	public static class RandomHelper
+	{
+		/// <summary>
+		/// Returns a value in [min, max); min == max yields min, and min &gt; max throws.
+		/// </summary>
+		public static int Random(int min, int max)
+		{
+            Random ran = new Random(RandomSeed());
+            int RandKey = ran.Next(min, max);
+            return RandKey;
+        }
+		
+		static int RandomSeed()
+        {
+            long tick = DateTime.Now.Ticks;
+            Random rand = new Random((int)(tick & 0xffffffffL) | (int)(tick >> 32));
+            int RandKey = rand.Next();
+            return RandKey;
+        }
+    }
+}
