@@ -149,10 +149,7 @@ namespace ETModel
                 Log.Error("Button add Listener is null");
                 return;
             }
-            button.onClick.RemoveListener(() =>
-            {
-                action.Invoke();
-            });
+            button.onClick.RemoveListener(action.Invoke);
         }
 
         /// <summary>
@@ -273,10 +270,7 @@ namespace ETModel
         public static void Add(this Button.ButtonClickedEvent buttonClickedEvent,Action action)
         {
             // Unlike Button.Add, this keeps the listeners that are already there.
-            buttonClickedEvent.AddListener(() =>
-            {
-                action.Invoke();
-            });
+            buttonClickedEvent.AddListener(action.Invoke);
         }
     }
 }

@@ -6,8 +6,7 @@ namespace ETModel
         public override void Run()
         {
             AppHelper.DownLoadEnd = true;
-            // The 1 is sent as an int, so only Action<int> handlers under this key receive it.
-            MessageSystem<string>.Broadcast("DownloadPanel.LoadingProgress", 1);
+            MessageSystem<string>.Broadcast("DownloadPanel.LoadingProgress", 1f);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace ETModel
                 {
                     Log.Debug("NO Have DownloadPanel AB");
                     isAB = false;
-                    bundleGameObject = ResourcesHelper.Load("UI/" + type) as GameObject;
+                    bundleGameObject = ResourcesHelper.Load<GameObject>("UI/" + type);
                 }
                 else
                 {

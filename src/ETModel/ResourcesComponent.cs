@@ -26,7 +26,7 @@ namespace ETModel
             // A repeated name has its old non-GameObject assets released and its entry replaced.
             if (bundleDict.ContainsKey(bundleName))
             {
-                Debog.Error("重复资源加载: " + bundleName);
+                Log.Error("重复资源加载: " + bundleName);
                 ResourcesComponent.Instance.UnloadBundle(bundleName);
             }
 
@@ -52,13 +52,13 @@ namespace ETModel
             Dictionary<string, Object> dict;
             if (!bundleDict.TryGetValue(bundleName, out dict))
             {
-                Debog.Error("没有找到资源: " + bundleName);
+                Log.Error("没有找到资源: " + bundleName);
                 return null;
             }
             Object bundleObject = null;
             if (!dict.TryGetValue(prefab, out bundleObject))
             {
-                Debog.Error("没有找到资源: " + prefab);
+                Log.Error("没有找到资源: " + prefab);
                 return null;
             }
             return bundleObject;

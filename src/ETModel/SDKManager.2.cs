@@ -5,7 +5,7 @@ namespace ETModel
     /// <summary>
     /// Static entry to the platform bridge. Every call is skipped while no SDK is set.
     /// </summary>
-    public static class SDKManager
+    public static partial class SDKManager
     {
         private static IBaseSDK mSdk;
 

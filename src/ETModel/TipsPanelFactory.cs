@@ -19,7 +19,7 @@ namespace ETModel
                 if (bundleGameObject == null)
                 {
                     isAB = false;
-                    bundleGameObject = ResourcesHelper.Load("UI/" + type) as GameObject;
+                    bundleGameObject = ResourcesHelper.Load<GameObject>("UI/" + type);
                 }
                 else
                 {

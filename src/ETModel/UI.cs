@@ -112,4 +112,38 @@ namespace ETModel
             self.Load();
         }
     }
+
+    [ObjectSystem]
+    public class UiAwakeSystem : AwakeSystem<UI, string, GameObject>
+    {
+        public override void Awake(UI self, string type, GameObject gameObject)
+        {
+            self.Awake(type, gameObject);
+        }
+    }
+
+    /// <summary>
+    /// An open panel: its type name, its GameObject and the components that drive it.
+    /// </summary>
+    public sealed class UI : Entity
+    {
+        public string Name;
+
+        public void Awake(string type, GameObject gameObject)
+        {
+            this.Name = type;
+            this.GameObject = gameObject;
+        }
+
+        public override void Dispose()
+        {
+            if (this.IsDisposed)
+            {
+                return;
+            }
+            base.Dispose();
+
+            UnityEngine.Object.Destroy(this.GameObject);
+        }
+    }
 }

@@ -6,6 +6,15 @@ using UnityEngine.Networking;
 
 namespace ETModel
 {
+    [ObjectSystem]
+    public class WWWComponentAwakeSystem : AwakeSystem<WWWComponent>
+    {
+        public override void Awake(WWWComponent self)
+        {
+            self.Awake();
+        }
+    }
+
     /// <summary>
     /// 用UnityWebRequest替换www
     /// </summary>

@@ -44,6 +44,22 @@ namespace ILRuntime.Runtime.Generated
 
 
         /// <summary>
+        /// The one float argument is read straight from its slot, which is returned so that
+        /// nothing is left on the stack.
+        /// </summary>
+        static StackObject* UpdateLoadingPregress_0(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            StackObject* ptr_of_this_method;
+            StackObject* __ret = ILIntepreter.Minus(__esp, 1);
+
+            ptr_of_this_method = ILIntepreter.Minus(__esp, 1);
+            System.Single @pregress = *(float*)&ptr_of_this_method->Value;
+
+            ETModel.AppHelper.UpdateLoadingPregress(@pregress);
+            return __ret;
+        }
+
+        /// <summary>
         /// This takes no arguments, so the return slot is the current stack top. The bool travels
         /// as Integer 1 or 0, and the returned pointer sits one past it.
         /// </summary>

@@ -9,10 +9,6 @@ namespace ILRuntime.Runtime.Generated
 {
     unsafe class ETModel_SDKManager_Binding
     {
-        /// <summary>
-        /// This binds SDKManager methods directly, and they exist only when UNITY_ANDROID or
-        /// UNITY_IOS is defined. Builds for other targets fail to compile this file.
-        /// </summary>
         public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
         {
             BindingFlags flag = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
@@ -40,7 +36,6 @@ namespace ILRuntime.Runtime.Generated
             string record = (string)ILRuntime.CLR.Utils.Extensions.CheckCLRTypes(typeof(string), StackObject.ToObject(ptr, __domain, __mStack));
             __intp.Free(ptr);
 
-            // On iOS this call does nothing, because the iOS SendGameRecord is empty.
             ETModel.SDKManager.SendGameRecord(record);
             return __ret;
         }

@@ -108,6 +108,25 @@ namespace ILRuntime.Runtime.Generated
             return ret;
         }
 
+        /// <summary>
+        /// Static, so no instance slot: clip, position and volume take three slots, volume on top.
+        /// </summary>
+        private static unsafe StackObject* PlayClipAtPoint_2(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            AppDomain domain = __intp.AppDomain;
+            StackObject* ret = ILIntepreter.Minus(__esp, 3);
+            StackObject* ptr = ILIntepreter.Minus(__esp, 1);
+            float volume = *(float*)&ptr->Value;
+            ptr = ILIntepreter.Minus(__esp, 2);
+            UnityEngine.Vector3 position = (UnityEngine.Vector3)typeof(UnityEngine.Vector3).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            __intp.Free(ptr);
+            ptr = ILIntepreter.Minus(__esp, 3);
+            UnityEngine.AudioClip clip = (UnityEngine.AudioClip)typeof(UnityEngine.AudioClip).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            __intp.Free(ptr);
+            UnityEngine.AudioSource.PlayClipAtPoint(clip, position, volume);
+            return ret;
+        }
+
         private static unsafe StackObject* PlayOneShot_3(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
         {
             AppDomain domain = __intp.AppDomain;
@@ -152,6 +171,20 @@ namespace ILRuntime.Runtime.Generated
             return ret;
         }
 
+        private static unsafe StackObject* set_volume_6(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            AppDomain domain = __intp.AppDomain;
+            StackObject* ret = ILIntepreter.Minus(__esp, 2);
+            StackObject* ptr = ILIntepreter.Minus(__esp, 1);
+            // A float travels in the slot's Value bits, not as an object.
+            float value = *(float*)&ptr->Value;
+            ptr = ILIntepreter.Minus(__esp, 2);
+            UnityEngine.AudioSource instance = (UnityEngine.AudioSource)typeof(UnityEngine.AudioSource).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            __intp.Free(ptr);
+            instance.volume = value;
+            return ret;
+        }
+
         private static unsafe StackObject* set_loop_7(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
         {
             AppDomain domain = __intp.AppDomain;
@@ -162,6 +195,20 @@ namespace ILRuntime.Runtime.Generated
             UnityEngine.AudioSource instance = (UnityEngine.AudioSource)typeof(UnityEngine.AudioSource).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
             __intp.Free(ptr);
             instance.loop = value;
+            return ret;
+        }
+
+        private static unsafe StackObject* Play_8(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            AppDomain domain = __intp.AppDomain;
+            StackObject* ret = ILIntepreter.Minus(__esp, 2);
+            StackObject* ptr = ILIntepreter.Minus(__esp, 1);
+            // A ulong fills Value and ValueLow together.
+            ulong delay = *(ulong*)&ptr->Value;
+            ptr = ILIntepreter.Minus(__esp, 2);
+            UnityEngine.AudioSource instance = (UnityEngine.AudioSource)typeof(UnityEngine.AudioSource).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            __intp.Free(ptr);
+            instance.Play(delay);
             return ret;
         }
 
@@ -184,6 +231,19 @@ namespace ILRuntime.Runtime.Generated
             UnityEngine.AudioSource instance = (UnityEngine.AudioSource)typeof(UnityEngine.AudioSource).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
             __intp.Free(ptr);
             instance.Pause();
+            return ret;
+        }
+
+        private static unsafe StackObject* set_spatialBlend_11(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            AppDomain domain = __intp.AppDomain;
+            StackObject* ret = ILIntepreter.Minus(__esp, 2);
+            StackObject* ptr = ILIntepreter.Minus(__esp, 1);
+            float value = *(float*)&ptr->Value;
+            ptr = ILIntepreter.Minus(__esp, 2);
+            UnityEngine.AudioSource instance = (UnityEngine.AudioSource)typeof(UnityEngine.AudioSource).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            __intp.Free(ptr);
+            instance.spatialBlend = value;
             return ret;
         }
 

@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using ILRuntime.CLR.Method;
+using ILRuntime.CLR.Utils;
+using ILRuntime.Runtime.Intepreter;
+using ILRuntime.Runtime.Stack;
 using AppDomain = ILRuntime.Runtime.Enviorment.AppDomain;
 
 namespace ILRuntime.Runtime.Generated
@@ -19,6 +24,19 @@ namespace ILRuntime.Runtime.Generated
             args = new Type[] { typeof(float) };
             method = type.GetMethod("set_radius", flags, null, args, null);
             app.RegisterCLRMethodRedirection(method, set_radius_0);
+        }
+
+        private static unsafe StackObject* set_radius_0(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
+        {
+            AppDomain domain = __intp.AppDomain;
+            StackObject* ret = ILIntepreter.Minus(__esp, 2);
+            StackObject* ptr = ILIntepreter.Minus(__esp, 1);
+            float value = *(float*)&ptr->Value;
+            ptr = ILIntepreter.Minus(__esp, 2);
+            UnityEngine.CircleCollider2D instance = (UnityEngine.CircleCollider2D)typeof(UnityEngine.CircleCollider2D).CheckCLRTypes(StackObject.ToObject(ptr, domain, __mStack));
+            __intp.Free(ptr);
+            instance.radius = value;
+            return ret;
         }
     }
 }

@@ -1,0 +1,11 @@
+using System;
+
+namespace ETModel
+{
+    [Flags]
+    public enum AppType
+    {
+        None = 0,
+        Client = 1
+    }
+}

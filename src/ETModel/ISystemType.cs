@@ -1,0 +1,12 @@
+using System;
+
+namespace ETModel
+{
+    /// <summary>
+    /// An [ObjectSystem] class: the component type it serves.
+    /// </summary>
+    public interface ISystemType
+    {
+        Type Type();
+    }
+}

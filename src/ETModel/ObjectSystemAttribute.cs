@@ -1,0 +1,9 @@
+using System;
+
+namespace ETModel
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class ObjectSystemAttribute : BaseAttribute
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ETModel
+{
+    public sealed class Scene : Entity
+    {
+    }
+}

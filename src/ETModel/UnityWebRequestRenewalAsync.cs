@@ -1,0 +1,6 @@
+namespace ETModel
+{
+    public class UnityWebRequestRenewalAsync : UnityWebRequestAsync
+    {
+    }
+}
