@@ -12,7 +12,7 @@ namespace ETModel
 
         public Action OnApplicationQuit;
 
-        public void LoadHotfixAssembly()
+        public void CreateAppDomain()
         {
             this.AppDomain = new ILRuntime.Runtime.Enviorment.AppDomain();
             CLRBindings.Initialize(this.AppDomain);

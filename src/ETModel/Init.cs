@@ -10,7 +10,7 @@ namespace ETModel
     {
         private void Start()
         {
-            StartAsync();
+            _ = StartAsync();
         }
 
         private void Update()
@@ -31,7 +31,7 @@ namespace ETModel
             SDKManager.InitSDK();
             AppHelper.InitGameJson = SDKManager.GetInitData();
 
-            Game.Hotfix.LoadHotfixAssembly();
+            Game.Hotfix.CreateAppDomain();
 
             Game.EventSystem.Run("LoadingBegin");
         }
