@@ -34,10 +34,6 @@ namespace ILRuntime.Runtime.Enviorment
 
         public IReadOnlyDictionary<MethodBase, CLRRedirectionDelegate> RedirectMap => this.redirectMap;
 
-        public IReadOnlyDictionary<FieldInfo, CLRFieldGetterDelegate> FieldGetterMap => this.fieldGetterMap;
-
-        public IReadOnlyDictionary<FieldInfo, CLRFieldSetterDelegate> FieldSetterMap => this.fieldSetterMap;
-
         public IReadOnlyDictionary<FieldInfo, (CLRFieldBindingDelegate CopyToStack, CLRFieldBindingDelegate AssignFromStack)> FieldBindingMap => this.fieldBindingMap;
 
         // A binding's lookup gives null when the member is missing; that member is then left unbound.

@@ -37,22 +37,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 
         public static Vector3 operator *(float d, Vector3 a) => new Vector3(d * a.x, d * a.y, d * a.z);
-
-        // Approximate, as Unity's: within 1e-5 of each other.
-        public static bool operator ==(Vector3 a, Vector3 b)
-        {
-            Vector3 d = a - b;
-            return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f;
-        }
-
-        public static bool operator !=(Vector3 a, Vector3 b)
-        {
-            return !(a == b);
-        }
-
-        public override bool Equals(object other) => other is Vector3 v && this.x == v.x && this.y == v.y && this.z == v.z;
-
-        public override int GetHashCode() => this.x.GetHashCode() ^ (this.y.GetHashCode() << 2) ^ (this.z.GetHashCode() >> 2);
     }
 
     public struct Rect
