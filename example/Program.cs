@@ -15,6 +15,7 @@ namespace Example
     {
         public static int Main()
         {
+            Application.platform = RuntimePlatform.Android;
             new GameObject("Init").AddComponent<Init>();
             GameObject logo = new GameObject("LanchLogo");
             GameObject video = new GameObject("VideoPlayer");

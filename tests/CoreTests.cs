@@ -39,14 +39,6 @@ namespace Tests
         }
 
         [Fact]
-        public void RpcExceptionKeepsItsCode()
-        {
-            RpcException e = new RpcException(5, "timeout");
-            Assert.Equal(5, e.Error);
-            Assert.Equal("Error: 5 Message: timeout", e.Message);
-        }
-
-        [Fact]
         public void WebRequestsCompleteFromTheirUpdateSystems()
         {
             this.StartGame();

@@ -21,6 +21,12 @@ namespace Tests
         private readonly TextWriter console = Console.Out;
         private GameObject init;
 
+        // The tests play an Android device, as the example does; SDKManager picks its bridge once.
+        static GameTest()
+        {
+            Application.platform = RuntimePlatform.Android;
+        }
+
         protected GameTest()
         {
             Console.SetOut(this.log);
@@ -64,7 +70,7 @@ namespace Tests
         }
 
         /// <summary>
-        /// A closed loading panel unloads unused assets 200 ms later; xunit waits for that.
+        /// A closed loading panel unloads unused assets 200 ms later, at a frame.
         /// </summary>
         protected void WaitForUnload()
         {

@@ -29,12 +29,11 @@ namespace Tests
             AppHelper.UpdateLoadingPregress(0.5f);
             Slider slider = Panel.Get<Slider>("Slider");
             RectTransform background = Panel.Get<GameObject>("AnimBG").transform.GetChild(0).GetComponent<RectTransform>();
-            background.anchoredPosition3D = new Vector3(100, 0, 0);
 
             Frames(1, 0.1f);
             Assert.Equal(0.05f, slider.value, 3);
             Assert.Equal("加载中···5%", Panel.Get<Text>("ProgressText").text);
-            Assert.Equal(80, background.anchoredPosition3D.x, 1);
+            Assert.Equal(-1260, background.anchoredPosition3D.x, 1);
 
             AppHelper.UpdateLoadingPregress(0.03f);
             Assert.Equal(0.03f, slider.value, 3);

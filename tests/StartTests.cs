@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using ETModel;
 using UnityEngine;
 using UnityEngine.Video;
@@ -40,7 +41,7 @@ namespace Tests
             Assert.NotNull(WriteFileHelper.writeThread);
             Assert.NotNull(GameObject.Find("SDKCall").GetComponent<SDKCall>());
             Assert.Contains("currentActivity.getData", this.Logged);
-            Assert.NotEmpty(Game.Hotfix.AppDomain.RedirectMap);
+            Assert.Equal(false, Game.Hotfix.AppDomain.Invoke(typeof(AppHelper).GetMethod("get_CanStartGame"), null));
             Assert.NotNull(UIs.Get("DownloadPanel_NS"));
         }
 
@@ -146,14 +147,30 @@ namespace Tests
         }
 
         [Fact]
-        public void DefaultSDKLogsRecordsAndToasts()
+        public void ADesktopStartUsesTheDefaultSDK()
         {
-            IBaseSDK sdk = new DefaultSDK();
-            sdk.SendGameRecord("record");
-            sdk.ShowToast("toast");
-            Assert.Contains(" 游戏结束 recordData : record ", this.Logged);
-            Assert.Contains("showToast : toast", this.Logged);
-            Assert.Equal(string.Empty, sdk.GetInitData());
+            System.AppDomain desktop = System.AppDomain.CreateDomain("Desktop", null, new System.AppDomainSetup { ApplicationBase = System.AppDomain.CurrentDomain.BaseDirectory });
+            desktop.DoCallBack(StartOnTheDesktop);
+            Assert.Equal(string.Empty, desktop.GetData("InitGameJson"));
+            string logged = (string)desktop.GetData("Logged");
+            Assert.Contains(" 游戏结束 recordData : record ", logged);
+            Assert.Contains("showToast : toast", logged);
+            Assert.DoesNotContain("currentActivity", logged);
+            System.AppDomain.Unload(desktop);
+        }
+
+        // Runs in a domain of its own, where SDKManager first meets the desktop platform.
+        private static void StartOnTheDesktop()
+        {
+            StringWriter log = new StringWriter();
+            System.Console.SetOut(log);
+            new GameObject("Init").AddComponent<Init>();
+            Engine.Frame(0.02f);
+            SDKManager.SendGameRecord("record");
+            SDKManager.ShowToast("toast");
+            Game.Close();
+            System.AppDomain.CurrentDomain.SetData("InitGameJson", AppHelper.InitGameJson);
+            System.AppDomain.CurrentDomain.SetData("Logged", log.ToString());
         }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using ETModel;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +15,19 @@ namespace Tests
             this.StartGame();
             Assert.Null(UIs.Get("TipsPanel_NS"));
             UIs.Remove("TipsPanel_NS");
+            Assert.Null(UIs.Get("TipsPanel_NS"));
+
+            // A factory that cannot load its view logs the error and gives null.
+            string view = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "UI", "TipsPanel_NS.prefab");
+            File.Move(view, view + ".away");
+            try
+            {
+                Assert.Null(UIs.Create("TipsPanel_NS"));
+            }
+            finally
+            {
+                File.Move(view + ".away", view);
+            }
             Assert.Null(UIs.Get("TipsPanel_NS"));
         }
 

@@ -123,6 +123,33 @@ namespace Tests
         }
 
         [Fact]
+        public void AFailedVideoDownloadIsLoggedAndFramesGoOn()
+        {
+            string url = "file://" + Path.Combine(this.folder, "missing.mp4");
+            // xunit gives each test method a context of its own; a frame makes the main thread's current again.
+            Frames(1);
+            Assert.Equal(url, WWWComponent.Instance.LoadVideo(url, true));
+            FramesUntil(() => this.Logged.Contains("Exception: "));
+            Assert.Contains("request error", this.Logged);
+            ETTask wait = TimerComponent.Instance.WaitAsync(0);
+            FramesUntil(() => wait.IsCompleted);
+        }
+
+        [Fact]
+        public void ALoadAfterAFailureAQuitAndANewStartGetsItsOwnBytes()
+        {
+            // Empties the pool, so the failed load's entry is the one the next start reuses.
+            while (Pool.Fetch<WWWInfo>().IsDisposed)
+            {
+            }
+            string missing = "file://" + Path.Combine(this.folder, "missing.bytes");
+            Assert.Null(Wait(WWWComponent.Instance.LoadBytes(missing)));
+            AppHelper.QuitUnity();
+            this.StartGame();
+            Assert.Equal(new byte[] { 5 }, Wait(WWWComponent.Instance.LoadBytes(this.Url("good.bytes", new byte[] { 5 }))));
+        }
+
+        [Fact]
         public void SaveToLocalWritesTheCacheAndServesTheAsset()
         {
             Texture2D texture = Wait(WWWComponent.Instance.LoadTexture(this.Url("a.png", Png)));

@@ -9,9 +9,6 @@ namespace System.Runtime.CompilerServices
     {
         public AsyncMethodBuilderAttribute(Type builderType)
         {
-            this.BuilderType = builderType;
         }
-
-        public Type BuilderType { get; }
     }
 }

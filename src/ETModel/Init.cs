@@ -8,9 +8,9 @@ namespace ETModel
     /// </summary>
     public class Init : MonoBehaviour
     {
-        private void Start()
+        private async void Start()
         {
-            _ = StartAsync();
+            await StartAsync();
         }
 
         private void Update()

@@ -16,12 +16,23 @@ namespace ETModel
 
 
         /// <summary>
-        /// Always creates the Android bridge.
+        /// Creates the bridge of the platform: Android, iOS, or the default one elsewhere.
         /// </summary>
         private static void InstancemSdk()
         {
-            Log.Debug("InitSDK 安卓平台");
-            mSdk = new AndroidSDK();
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                Log.Debug("InitSDK 安卓平台");
+                mSdk = new AndroidSDK();
+            }
+            else if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                mSdk = new IOSSDK();
+            }
+            else
+            {
+                mSdk = new DefaultSDK();
+            }
         }
 
         /// <summary>

@@ -127,11 +127,8 @@ namespace ETModel
     /// </summary>
     public sealed class UI : Entity
     {
-        public string Name;
-
         public void Awake(string type, GameObject gameObject)
         {
-            this.Name = type;
             this.GameObject = gameObject;
         }
 

@@ -18,8 +18,9 @@ namespace ETModel
         public void Awake()
         {
             GameObject go = new GameObject("UICanvas");
-            go.AddComponent<Canvas>();
-            go.AddComponent<CanvasScaler>();
+            go.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+            go.AddComponent<CanvasScaler>().uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
+            go.AddComponent<GraphicRaycaster>();
             this.canvas = ComponentFactory.Create<UICanvas, string, GameObject, int>("UICanvas", go, 0);
         }
 
@@ -36,6 +37,10 @@ namespace ETModel
         public UI Create(string type)
         {
             UI ui = this.factories[type].Create(this.GetParent<Scene>(), type, this.canvas.GameObject);
+            if (ui == null)
+            {
+                return null;
+            }
             ui.GameObject.transform.SetParent(this.canvas.GameObject.transform);
             this.uis.Add(type, ui);
             return ui;

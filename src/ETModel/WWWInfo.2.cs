@@ -83,6 +83,8 @@ namespace ETModel
             this.Texture = null;
             this.sprite = null;
             this.Bytes = null;
+            this.Error = null;
+            this.audioClip = null;
             this.RefCount = 0;
             this.CallBack = null;
             this.Url = "";

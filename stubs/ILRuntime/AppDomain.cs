@@ -32,10 +32,6 @@ namespace ILRuntime.Runtime.Enviorment
             this.intepreter = new ILIntepreter(this);
         }
 
-        public IReadOnlyDictionary<MethodBase, CLRRedirectionDelegate> RedirectMap => this.redirectMap;
-
-        public IReadOnlyDictionary<FieldInfo, (CLRFieldBindingDelegate CopyToStack, CLRFieldBindingDelegate AssignFromStack)> FieldBindingMap => this.fieldBindingMap;
-
         // A binding's lookup gives null when the member is missing; that member is then left unbound.
         public void RegisterCLRMethodRedirection(MethodBase mi, CLRRedirectionDelegate func)
         {

@@ -1,6 +1,7 @@
 // Stand-in for Unity: Resources, asset bundles (zip archives), the prefab text format, Texture2D, Sprite, RenderTexture.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -144,7 +145,8 @@ namespace UnityEngine
             return asset;
         }
 
-        // One GameObject a line, two spaces a level: "Name" or "Name: Full.Type, Full.Type".
+        // One GameObject a line, two spaces a level: "Name" or "Name: Full.Type, Full.Type";
+        // "Name (x, y)" gives a RectTransform its anchored position.
         private static GameObject ReadPrefab(string text, string name)
         {
             List<GameObject> path = new List<GameObject>();
@@ -153,7 +155,12 @@ namespace UnityEngine
                 int depth = (line.Length - line.TrimStart(' ').Length) / 2;
                 string[] parts = line.Trim().Split(new[] { ':' }, 2);
                 string[] components = parts.Length < 2 ? new string[0] : parts[1].Split(',').Select(t => t.Trim()).Where(t => t.Length > 0).ToArray();
-                GameObject go = new GameObject(parts[0].Trim(), components.Contains("UnityEngine.RectTransform"), true);
+                string[] position = parts[0].Split('(', ',', ')');
+                GameObject go = new GameObject(position[0].Trim(), components.Contains("UnityEngine.RectTransform"), true);
+                if (go.transform is RectTransform rect && position.Length > 2)
+                {
+                    rect.anchoredPosition3D = new Vector3(float.Parse(position[1], CultureInfo.InvariantCulture), float.Parse(position[2], CultureInfo.InvariantCulture), 0);
+                }
                 if (depth > 0)
                 {
                     go.transform.SetParentOnly(path[depth - 1].transform);

@@ -3,8 +3,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public enum RenderMode
+    {
+        ScreenSpaceOverlay,
+    }
+
     public class Canvas : Behaviour
     {
+        public RenderMode renderMode { get; set; }
+
         public int sortingOrder { get; set; }
     }
 

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -11,9 +13,15 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int frameCount;
+        private static readonly FrameContext context = new FrameContext();
 
         public static void Frame(float deltaTime)
         {
+            if (SynchronizationContext.Current != context)
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+            context.Run();
             frameCount++;
             Time.deltaTime = deltaTime;
             Behaviour[] behaviours = objects.ToArray().Where(go => go.live).SelectMany(go => go.Behaviours).ToArray();
@@ -48,6 +56,41 @@ namespace UnityEngine
             return method != null;
         }
 
+        // The main thread's context: work posted to it runs at the next frame, and what it throws is logged.
+        private sealed class FrameContext : SynchronizationContext
+        {
+            private readonly Queue<KeyValuePair<SendOrPostCallback, object>> posted = new Queue<KeyValuePair<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                lock (this.posted)
+                {
+                    this.posted.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state));
+                }
+            }
+
+            internal void Run()
+            {
+                KeyValuePair<SendOrPostCallback, object>[] work;
+                lock (this.posted)
+                {
+                    work = this.posted.ToArray();
+                    this.posted.Clear();
+                }
+                foreach (KeyValuePair<SendOrPostCallback, object> item in work)
+                {
+                    try
+                    {
+                        item.Key(item.Value);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e);
+                    }
+                }
+            }
+        }
+
         private static bool Fits(ParameterInfo[] parameters, object[] args) => parameters.Length == args.Length && parameters.Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(fit => fit);
     }
 
@@ -74,6 +117,15 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
+    public enum RuntimePlatform
+    {
+        WindowsPlayer,
+        OSXPlayer,
+        LinuxPlayer,
+        IPhonePlayer,
+        Android,
+    }
+
     public enum NetworkReachability
     {
         NotReachable,
@@ -83,6 +135,10 @@ namespace UnityEngine
 
     public static class Application
     {
+        // The desktop player this program runs on, unless the host says otherwise.
+        public static RuntimePlatform platform { get; set; } = RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? RuntimePlatform.WindowsPlayer
+            : RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
+
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public static string streamingAssetsPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");

@@ -20,8 +20,6 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
-        public float downloadProgress { get; private set; }
-
         public static UnityWebRequest Get(string url) => new UnityWebRequest(url) { downloadHandler = new DownloadHandlerBuffer() };
 
         public void SendWebRequest()
@@ -37,7 +35,6 @@ namespace UnityEngine.Networking
             {
                 byte[] data = this.url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? File.ReadAllBytes(LocalPath(this.url)) : this.Download();
                 this.downloadHandler?.Receive(data);
-                this.downloadProgress = 1f;
             }
             catch (Exception e)
             {
@@ -60,16 +57,7 @@ namespace UnityEngine.Networking
             using (Stream stream = response.GetResponseStream())
             {
                 MemoryStream data = new MemoryStream();
-                byte[] buffer = new byte[81920];
-                int read;
-                while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
-                {
-                    data.Write(buffer, 0, read);
-                    if (response.ContentLength > 0)
-                    {
-                        this.downloadProgress = (float)data.Length / response.ContentLength;
-                    }
-                }
+                stream.CopyTo(data);
                 return data.ToArray();
             }
         }

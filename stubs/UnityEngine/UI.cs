@@ -150,8 +150,20 @@ namespace UnityEngine.UI
         }
     }
 
+    public class GraphicRaycaster : MonoBehaviour
+    {
+    }
+
     public class CanvasScaler : MonoBehaviour
     {
+        public enum ScaleMode
+        {
+            ConstantPixelSize,
+            ScaleWithScreenSize,
+        }
+
+        public ScaleMode uiScaleMode { get; set; }
+
         public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
 
         public float matchWidthOrHeight { get; set; }
