@@ -36,6 +36,12 @@ namespace Tests
             }
             Assert.Equal(2, RandomHelper.Random(2, 2));
             Assert.Throws<ArgumentOutOfRangeException>(() => RandomHelper.Random(5, 3));
+            var values = new HashSet<int>();
+            for (int i = 0; i < 100; i++)
+            {
+                values.Add(RandomHelper.Random(0, int.MaxValue));
+            }
+            Assert.True(values.Count > 90, $"{values.Count} distinct values in 100 calls");
         }
 
         [Fact]

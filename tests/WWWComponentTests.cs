@@ -77,6 +77,10 @@ namespace Tests
         [Fact]
         public void AnAudioClipLoadsFromFloatBytes()
         {
+            // Empties the pool, so this clip's entry is the one the next start reuses.
+            while (Pool.Fetch<WWWInfo>().IsDisposed)
+            {
+            }
             string url = this.Url("voice.bytes", new[] { 0.5f, -0.25f }.ToBytes());
             AudioClip clip = Wait(WWWComponent.Instance.LoadAudioClip(url));
             float[] samples = new float[2];
@@ -84,6 +88,10 @@ namespace Tests
             Assert.Equal(new[] { 0.5f, -0.25f }, samples);
             Assert.Equal(12000, clip.frequency);
             FramesUntil(() => File.Exists(CacheFile(url, ".audioclip")));
+
+            AppHelper.QuitUnity();
+            this.StartGame();
+            Assert.Equal(3, Wait(WWWComponent.Instance.LoadAudioClip(this.Url("other.bytes", new float[3].ToBytes()))).samples);
         }
 
         [Fact]
@@ -153,10 +161,12 @@ namespace Tests
         public void SaveToLocalWritesTheCacheAndServesTheAsset()
         {
             Texture2D texture = Wait(WWWComponent.Instance.LoadTexture(this.Url("a.png", Png)));
-            string pngPath = WWWComponent.Instance.SaveToLocal("http://host/saved.png", texture);
-            Assert.Same(texture, Wait(WWWComponent.Instance.LoadTexture("http://host/saved.png")));
+            // New names each run, so the files are this run's own writes.
+            string saved = "http://host/" + Guid.NewGuid().ToString("N");
+            string pngPath = WWWComponent.Instance.SaveToLocal(saved + ".png", texture);
+            Assert.Same(texture, Wait(WWWComponent.Instance.LoadTexture(saved + ".png")));
 
-            string bytesPath = WWWComponent.Instance.SaveToLocal("http://host/saved", new byte[] { 7 });
+            string bytesPath = WWWComponent.Instance.SaveToLocal(saved, new byte[] { 7 });
             AudioClip clip = AudioClip.Create("clip", 3, 1, 8000, false);
             string clipPath = WWWComponent.Instance.SaveToLocal("http://host/clip", clip);
             Assert.Equal(12, File.ReadAllBytes(clipPath).Length);

@@ -4,12 +4,13 @@ namespace ETModel
 {
 	public static class RandomHelper
 	{
+		private static readonly Random ran = new Random(RandomSeed());
+
 		/// <summary>
 		/// Returns a value in [min, max); min == max yields min, and min &gt; max throws.
 		/// </summary>
 		public static int Random(int min, int max)
 		{
-            Random ran = new Random(RandomSeed());
             int RandKey = ran.Next(min, max);
             return RandKey;
         }

@@ -286,7 +286,7 @@ namespace ETModel
             {
                 Log.Debug($"WWW Load Asset url(from cache):{url}");
                 // This caller's callback is appended to the entry's delegate, which is invoked
-                // once at the end of this call.
+                // at the end of this call and then removed, so later loads do not call it again.
                 info.CallBack += callback;
                 //重复的下载可以享受到进度
                 while (info.State == 1)
@@ -343,6 +343,7 @@ namespace ETModel
                 }
             }
             info.CallBack(info);
+            info.CallBack -= callback;
             return info;
         }
 
@@ -427,7 +428,7 @@ namespace ETModel
                 info.State = 2;
                 info.Texture = texture;
             }
-            WriteFileHelper.WriteFile file = new WriteFileHelper.WriteFile(url, texture, ".png", false);
+            WriteFileHelper.WriteFile file = new WriteFileHelper.WriteFile(url, texture.EncodeToPNG(), ".png", true);
             WriteFileHelper.AddFile(file);
             return file.FilePath;
         }

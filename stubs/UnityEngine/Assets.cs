@@ -7,6 +7,7 @@ using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -203,7 +204,15 @@ namespace UnityEngine
 
         private static int BigEndian(byte[] data, int at) => data[at] << 24 | data[at + 1] << 16 | data[at + 2] << 8 | data[at + 3];
 
-        public byte[] EncodeToPNG() => (byte[])this.png?.Clone();
+        // As in Unity, only the main thread, the one that runs the frames, may encode.
+        public byte[] EncodeToPNG()
+        {
+            if (Thread.CurrentThread != Engine.mainThread)
+            {
+                throw new InvalidOperationException("EncodeToPNG can only be called from the main thread.");
+            }
+            return (byte[])this.png?.Clone();
+        }
     }
 
     public class Sprite : Object

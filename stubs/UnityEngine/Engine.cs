@@ -14,9 +14,11 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int frameCount;
         private static readonly FrameContext context = new FrameContext();
+        internal static Thread mainThread;
 
         public static void Frame(float deltaTime)
         {
+            mainThread = Thread.CurrentThread;
             if (SynchronizationContext.Current != context)
             {
                 SynchronizationContext.SetSynchronizationContext(context);
