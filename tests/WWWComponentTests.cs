@@ -188,7 +188,7 @@ namespace Tests
         public void WWWInfoBuildsItsAssetsAndResetsOnDispose()
         {
             WWWInfo info = ComponentFactory.Create<WWWInfo, string, byte[]>("bytes", new[] { 1f, 0f }.ToBytes());
-            Assert.Equal(1, info.State);
+            Assert.Equal(WWWInfo.StateType.Begin, info.State);
             Assert.Equal(1, info.RefCount);
             Assert.Equal(2, info.AudioClip.samples);
             Assert.Null(info.Sprite);
@@ -200,9 +200,9 @@ namespace Tests
             Assert.Null(info.AudioClip);
             Assert.Same(info.Sprite, info.Sprite);
 
-            info.State = 2;
+            info.State = WWWInfo.StateType.Finish;
             info.Dispose();
-            Assert.Equal(1, info.State);
+            Assert.Equal(WWWInfo.StateType.Begin, info.State);
             Assert.Equal("", info.Url);
             Assert.Null(info.Texture);
             Assert.Null(info.Sprite);

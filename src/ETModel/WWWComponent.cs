@@ -289,11 +289,11 @@ namespace ETModel
                 // at the end of this call and then removed, so later loads do not call it again.
                 info.CallBack += callback;
                 //重复的下载可以享受到进度
-                while (info.State == 1)
+                while (info.State == WWWInfo.StateType.Begin)
                 {
                     await TimerComponent.Instance.WaitAsync(100);
                 }
-                if (info.State == 2)
+                if (info.State == WWWInfo.StateType.Finish)
                 {
                     info.RefCount++;
                 }
@@ -315,20 +315,20 @@ namespace ETModel
                     {
                         case ".png":
                             info.Texture = await DownloadTexture(url);
-                            // A null result marks the entry failed (3) without setting Error. The
+                            // A null result marks the entry failed without setting Error. The
                             // typed loaders also check the asset for null.
-                            info.State = info.Texture == null ? 3 : 2;
+                            info.State = info.Texture == null ? WWWInfo.StateType.Error : WWWInfo.StateType.Finish;
                             break;
                         // Audio clips are fetched as raw bytes and cached with the ".audioclip"
                         // suffix.
                         case ".audioclip":
                         case ".bytes":
                             info.Bytes = await DownloadBytes(url, assetType);
-                            info.State = info.Bytes == null ? 3 : 2;
+                            info.State = info.Bytes == null ? WWWInfo.StateType.Error : WWWInfo.StateType.Finish;
                             break;
                         default:
                             info.Error = "资源类型参数异常 " + assetType;
-                            info.State = 3;
+                            info.State = WWWInfo.StateType.Error;
                             break;
                     }
                     Log.Debug($"WWW Asset url(from www) End State:{info.State} {url}");
@@ -337,7 +337,7 @@ namespace ETModel
                 {
                     // An exception marks the entry failed and keeps it in wwwInfos, so later
                     // requests for this URL get the failure from cache.
-                    info.State = 3;
+                    info.State = WWWInfo.StateType.Error;
                     info.Error = e.Message;
                     Log.Error("WWW Load Error Web加载异常:" + info.Error + "/n " + url);
                 }
@@ -418,14 +418,14 @@ namespace ETModel
         public string SaveToLocal(string url, Texture2D texture)
         {
             // An existing entry is left unchanged. Only a new URL gets an entry marked loaded
-            // (State 2), so later loads of it are served from memory.
+            // (Finish), so later loads of it are served from memory.
             WWWInfo info = GetWWWInfo(url);
             if (info == null)
             {
                 info = ComponentFactory.CreateWithParent<WWWInfo>(this, true);
                 wwwInfos.Add(url, info);
                 info.Url = url;
-                info.State = 2;
+                info.State = WWWInfo.StateType.Finish;
                 info.Texture = texture;
             }
             WriteFileHelper.WriteFile file = new WriteFileHelper.WriteFile(url, texture.EncodeToPNG(), ".png", true);
@@ -441,7 +441,7 @@ namespace ETModel
                 info = ComponentFactory.CreateWithParent<WWWInfo>(this, true);
                 wwwInfos.Add(url, info);
                 info.Url = url;
-                info.State = 2;
+                info.State = WWWInfo.StateType.Finish;
                 info.Bytes = bytes;
             }
 
@@ -458,7 +458,7 @@ namespace ETModel
                 info = ComponentFactory.CreateWithParent<WWWInfo>(this, true);
                 wwwInfos.Add(url, info);
                 info.Url = url;
-                info.State = 2;
+                info.State = WWWInfo.StateType.Finish;
                 info.audioClip = audio;
             }
             WriteFileHelper.WriteFile file = new WriteFileHelper.WriteFile(url, audio, ".audioclip", false);

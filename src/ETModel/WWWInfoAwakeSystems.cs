@@ -6,11 +6,11 @@ namespace ETModel
     public class WWWInfoTexture2DAwakeSystem : AwakeSystem<WWWInfo, string, Texture2D>
     {
         /// <summary>
-        /// Entries built through this system start as in progress (State 1) with one reference.
+        /// Entries built through this system start as in progress (Begin) with one reference.
         /// </summary>
         public override void Awake(WWWInfo self, string url, Texture2D texture2D)
         {
-            self.State = 1;
+            self.State = WWWInfo.StateType.Begin;
             self.Texture = texture2D;
             self.Url = url;
             self.RefCount = 1;
@@ -25,7 +25,7 @@ namespace ETModel
         /// </summary>
         public override void Awake(WWWInfo self, string url, byte[] bytes)
         {
-            self.State = 1;
+            self.State = WWWInfo.StateType.Begin;
             self.Bytes = bytes;
             self.Url = url;
             self.RefCount = 1;
