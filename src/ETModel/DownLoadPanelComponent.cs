@@ -66,11 +66,10 @@ namespace ETModel
             for (int i = 0; i < mAnimBG.transform.childCount; i++)
             {
                 // Moves each child to x = 0 at 200 units per second, linear and looping forever.
-                var tw = mAnimBG.transform.GetChild(i).GetComponent<RectTransform>().DOAnchorPos3DX(0, 200, false)
+                tweens[i] = mAnimBG.transform.GetChild(i).GetComponent<RectTransform>().DOAnchorPos3DX(0, 200, false)
                 .SetSpeedBased()
                 .SetLoops(-1)
                 .SetEase(Ease.Linear);
-                tweens[i] = tw;
             }
         }
 

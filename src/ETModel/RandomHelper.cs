@@ -11,16 +11,14 @@ namespace ETModel
 		/// </summary>
 		public static int Random(int min, int max)
 		{
-            int RandKey = ran.Next(min, max);
-            return RandKey;
+            return ran.Next(min, max);
         }
 		
 		static int RandomSeed()
         {
             long tick = DateTime.Now.Ticks;
             Random rand = new Random((int)(tick & 0xffffffffL) | (int)(tick >> 32));
-            int RandKey = rand.Next();
-            return RandKey;
+            return rand.Next();
         }
     }
 }
